@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween {
-	public enum EaseType { linear, easeInBack, easeOutBack }
+	public enum EaseType { easeInBack, easeOutBack }
 
 	class Tween {
 		public GameObject target;
