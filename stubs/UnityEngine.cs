@@ -192,17 +192,13 @@ namespace UnityEngine {
 		}
 
 		internal GameObject Clone() {
-			GameObject copy = new GameObject(name) { tag = tag, activeSelf = activeSelf };
+			GameObject copy = new GameObject(name) { tag = tag, activeSelf = false };
 			copy.transform.localPosition = transform.localPosition;
 			copy.transform.localScale = transform.localScale;
 			foreach (Component c in components.Skip(1)) {
 				copy.components.Add(c.Copy(copy));
 			}
-			if (activeSelf) {
-				foreach (MonoBehaviour b in copy.Behaviours()) {
-					copy.Wake(b);
-				}
-			}
+			copy.SetActive(activeSelf);
 			return copy;
 		}
 	}
@@ -235,10 +231,21 @@ namespace UnityEngine {
 			building = true;
 			buildLevel(index);
 			building = false;
+			ForEachActive(b => {
+				if (!b.awoken) {
+					b.gameObject.Wake(b);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Each behaviour of the objects that are active when its turn comes.
+		/// </summary>
+		static void ForEachActive(System.Action<MonoBehaviour> action) {
 			foreach (GameObject g in objects.ToArray()) {
 				foreach (MonoBehaviour b in g.Behaviours()) {
-					if (g.activeSelf && !b.awoken) {
-						g.Wake(b);
+					if (g.activeSelf) {
+						action(b);
 					}
 				}
 			}
@@ -251,20 +258,8 @@ namespace UnityEngine {
 		public static void Frame(float deltaTime) {
 			Time.deltaTime = deltaTime;
 			now += deltaTime;
-			foreach (GameObject g in objects.ToArray()) {
-				foreach (MonoBehaviour b in g.Behaviours()) {
-					if (g.activeSelf) {
-						GameObject.Call(b, "Update");
-					}
-				}
-			}
-			foreach (GameObject g in objects.ToArray()) {
-				foreach (MonoBehaviour b in g.Behaviours()) {
-					if (g.activeSelf) {
-						b.Resume();
-					}
-				}
-			}
+			ForEachActive(b => GameObject.Call(b, "Update"));
+			ForEachActive(b => b.Resume());
 			if (Tick != null) {
 				Tick();
 			}
