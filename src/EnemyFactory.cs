@@ -133,7 +133,7 @@ public class EnemyFactory : MonoBehaviour {
 		GameObject[] AllEnemy = GameObject.FindGameObjectsWithTag("Enemy");
 		foreach(GameObject item in AllEnemy){
 			item.GetComponent<Lovers>().row -=1;
-			Vector3 destination = item.transform.position - new Vector3(0,200,0);
+			Vector3 destination = new Vector3(item.transform.position.x,-400 + item.GetComponent<Lovers>().row*200,0);
 			if(GameControl.Instance.gameType == 1){
 				iTween.MoveTo(item,iTween.Hash("position",destination,"easetype","linear","time",0.1f));
 			}

@@ -92,7 +92,7 @@ public class Lovers : MonoBehaviour {
 	private void ReduceRow(){
 			row -=1;
 			if(GameControl.Instance.gameType == 1){
-				Vector3 destination = transform.position - new Vector3(0,200,0);
+				Vector3 destination = new Vector3(transform.position.x,-400 + row*200,0);
 				iTween.MoveTo(gameObject,destination,0.1f);
 			}
 	}

@@ -90,13 +90,13 @@ public class Player : MonoBehaviour {
 			timeRemainder += Time.deltaTime*100;
 			int elapsed = (int)timeRemainder;
 			timeRemainder -= elapsed;
-			allGameTime -= elapsed;
+			allGameTime = System.Math.Max(allGameTime-elapsed,0);
 			// Seconds and hundredths, e.g. 1234 shows as 12'34".
 			int smallTime = allGameTime/100;
 			int bigTime = allGameTime%100;
 			
-			gameTime.text = smallTime+"\'"+bigTime+"\"";
-			// allGameTime can go below zero, and this stays true every frame until the game state
+			gameTime.text = smallTime+"\'"+bigTime.ToString("00")+"\"";
+			// allGameTime stops at zero, and this stays true every frame until the game state
 			// leaves Runing.
 			if(allGameTime <= 0){
 				TimeOver.gameObject.SetActive(true);

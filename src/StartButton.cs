@@ -128,7 +128,7 @@ public class StartButton : MonoBehaviour {
 		button.gameObject.SetActive(true);
 		// The mode buttons fly out from the start button's place.
 		iTween.MoveFrom(button,iTween.Hash("position",Bt_start.transform.position,"time",time,"easetype",iTween.EaseType.easeOutBack));
-		iTween.ScaleFrom(button,iTween.Hash("scale",Vector3.zero,"time",time,"eaestype",iTween.EaseType.easeOutBack));
+		iTween.ScaleFrom(button,iTween.Hash("scale",Vector3.zero,"time",time,"easetype",iTween.EaseType.easeOutBack));
 	}
 
 	public void FeedBack(){

@@ -62,6 +62,11 @@ public class GameTests {
 		Assert.Equal("19'80\"", Text("Time"));
 		Hit();
 		Assert.False(couple.gameObject.activeSelf);
+		Play(1);
+		Figure(1, "lovers_").gameObject.SendMessage("OnMouseDown");
+		Host.Run(0.04f);
+		Hit();
+		Assert.All(Figures(), l => Assert.Equal(-400 + l.row * 200, l.transform.position.y, 3));
 	}
 
 	[Fact]
