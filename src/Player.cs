@@ -11,7 +11,7 @@ public class Player : MonoBehaviour {
 	public int type;
 	
 	public static int nowScore;
-	private int FirstScore;
+	private int bestScore;
 	
 	public tk2dTextMesh nowscore;
 	
@@ -56,10 +56,10 @@ public class Player : MonoBehaviour {
 	}
 	
 	void HighScore(int score){
-		FirstScore = SSWPrefs.GetInt("first",0);
-		if(score > FirstScore){
-			FirstScore = score;
-			SSWPrefs.SetInt("first",FirstScore);
+		bestScore = SSWPrefs.GetInt("first",0);
+		if(score > bestScore){
+			bestScore = score;
+			SSWPrefs.SetInt("first",bestScore);
 		}
 	}
 
@@ -70,7 +70,7 @@ public class Player : MonoBehaviour {
 
 		if(gameTypeIndex == 1){
 			gameTime.gameObject.SetActive(true);
-			gameTime.text = ("20\'00\"");
+			gameTime.text = "20'00\"";
 		}else if(gameTypeIndex == 2){
 			gameTime.gameObject.SetActive(false);
 		}
@@ -92,10 +92,10 @@ public class Player : MonoBehaviour {
 			timeRemainder -= elapsed;
 			allGameTime = System.Math.Max(allGameTime-elapsed,0);
 			// Seconds and hundredths, e.g. 1234 shows as 12'34".
-			int smallTime = allGameTime/100;
-			int bigTime = allGameTime%100;
+			int seconds = allGameTime/100;
+			int hundredths = allGameTime%100;
 			
-			gameTime.text = smallTime+"\'"+bigTime.ToString("00")+"\"";
+			gameTime.text = seconds+"'"+hundredths.ToString("00")+"\"";
 			// allGameTime stops at zero, and this stays true every frame until the game state
 			// leaves Runing.
 			if(allGameTime <= 0){
