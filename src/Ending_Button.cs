@@ -36,11 +36,11 @@ public class Ending_Button : MonoBehaviour {
 		int type = GameControl.Instance.gameType;
 		// Player.type holds the rank set at game over (1 to 7); any other value leaves the rank
 		// line empty.
-		int score = Player.Instance.type;
+		int rank = Player.Instance.type;
 		
 		string secondtitle = string.Empty;
 
-		switch (score) {
+		switch (rank) {
 		case 1:
 			secondtitle = "太少了太少了,隔壁老奶奶手一抖都比你多！";
 			break;
